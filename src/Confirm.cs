@@ -1,0 +1,57 @@
+using System;
+using System.Collections;
+using System.Data.OleDb;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using System.Web;
+using System.Web.UI;
+using Microsoft.ApplicationBlocks.ExceptionManagement;
+using GARRETRA.OCT.UI.Shared;
+using GARRETRA.OCT.Metadata;
+using GARRETRA.OCT.CubeData;
+
+namespace GARRETRA.OCT.Web.Utilities
+{
+	/// <summary>
+	/// Registers an unload handler on the current page that writes a confirm script to the
+	/// response.
+	/// </summary>
+	public class Confirm
+	{
+		private static Hashtable m_executingPages = new Hashtable();
+		private Confirm(){}
+
+		public static void Show(string sMessage, string postBackTo)
+		{
+			// The hashtable is checked but never filled here, so every call adds another Unload
+			// handler.
+			if (!m_executingPages.Contains (HttpContext.Current.Handler))
+			{
+				Page p = HttpContext.Current.Handler as Page;
+
+				if (p!= null)
+					p.Unload += new EventHandler(ExecutingPage_Unload);
+			}
+		}
+
+		private static void ExecutingPage_Unload(object sender, EventArgs e)
+		{
+			string sMessage = "test";
+	
+			System.Text.StringBuilder sb = new System.Text.StringBuilder();
+			sb.Append("<script language='javascript'>" );
+			sb.Append(@"var confirmed = true;");
+			sb.Append(@"confrim = confirm( """ + sMessage + @""" );");
+			sb.Append(@"if (confirmed)");
+			sb.Append(@"{");
+			sb.Append(@"var postBackData = @""test"";");
+			sb.Append(@"__doPostBack(postBackTo, postBackData);");
+			sb.Append(@"}");
+			sb.Append("</" + "script>" );
+			
+			// Writes directly into the response during unload, after the page markup.
+			HttpContext.Current.Response.Write( sb.ToString() );
+		}
+	}
+
+}

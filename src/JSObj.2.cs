@@ -1,0 +1,27 @@
+using System.Text;
+
+namespace GARRETRA.OCT.Web.Utilities
+{
+	/// <summary>
+	/// Summary description for JSObj.
+	/// </summary>
+	public abstract class JSObj
+	{
+		public abstract void AppendJavaScript( StringBuilder sb );
+
+		/// <summary>
+		/// ToString and ToJS both return what AppendJavaScript writes into a new builder.
+		/// </summary>
+		public override string ToString()
+		{
+			StringBuilder sb = new StringBuilder();
+			AppendJavaScript( sb );
+			return sb.ToString();
+		}
+
+		public string ToJS()
+		{
+			return ToString();
+		}
+	}
+}
