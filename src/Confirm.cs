@@ -23,29 +23,37 @@ namespace GARRETRA.OCT.Web.Utilities
 
 		public static void Show(string sMessage, string postBackTo)
 		{
-			// The hashtable is checked but never filled here, so every call adds another Unload
-			// handler.
+			// The message and target are kept for the page until its Unload handler writes them,
+			// so a second call on the same page adds no second handler.
 			if (!m_executingPages.Contains (HttpContext.Current.Handler))
 			{
 				Page p = HttpContext.Current.Handler as Page;
 
 				if (p!= null)
+				{
+					m_executingPages[p] = new string[] { sMessage, postBackTo };
+					// ASP.NET writes __doPostBack only when a control asks for a post-back reference.
+					p.GetPostBackEventReference(p);
 					p.Unload += new EventHandler(ExecutingPage_Unload);
+				}
 			}
 		}
 
 		private static void ExecutingPage_Unload(object sender, EventArgs e)
 		{
-			string sMessage = "test";
+			string[] shown = (string[])m_executingPages[sender];
+			m_executingPages.Remove(sender);
+			string sMessage = shown[0];
+			string postBackTo = shown[1];
 	
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
 			sb.Append("<script language='javascript'>" );
 			sb.Append(@"var confirmed = true;");
-			sb.Append(@"confrim = confirm( """ + sMessage + @""" );");
+			sb.Append(@"confirmed = confirm( """ + sMessage + @""" );");
 			sb.Append(@"if (confirmed)");
 			sb.Append(@"{");
-			sb.Append(@"var postBackData = @""test"";");
-			sb.Append(@"__doPostBack(postBackTo, postBackData);");
+			sb.Append(@"var postBackData = ""test"";");
+			sb.Append(@"__doPostBack(""" + postBackTo + @""", postBackData);");
 			sb.Append(@"}");
 			sb.Append("</" + "script>" );
 			

@@ -62,7 +62,7 @@ namespace GARRETRA.OCT.Web.Utilities
 		{
 			get
 			{
-				bool isRegistered = Page.IsClientScriptBlockRegistered(ScriptKey);
+				bool isRegistered = Page.IsStartupScriptRegistered(ScriptKey);
 				return isRegistered;
 			}
 		}

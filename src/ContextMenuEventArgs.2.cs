@@ -5,17 +5,12 @@ namespace GARRETRA.OCT.Web.Utilities
 	/// <summary>
 	/// Summary description for ContextMenusArgs.
 	/// </summary>
-	public class ContextMenuEventArgs: EventArgs
+	public partial class ContextMenuEventArgs: EventArgs
 	{
 		/// <summary>
 		/// Holds the postback argument exactly as it was received.
 		/// </summary>
 		string _id;
 		public string ID{ get{ return _id; } }
-
-		public ContextMenuEventArgs( string id )
-		{
-			_id = id;
-		}
 	}
 }

@@ -5,13 +5,14 @@ namespace GARRETRA.OCT.Web.Utilities
 	/// <summary>
 	/// Carries the raw post-back argument string of a menu event.
 	/// </summary>
-	public class ContextMenuEventArgs : System.EventArgs
+	public partial class ContextMenuEventArgs : System.EventArgs
 	{
 		public string Args;
 
 		public ContextMenuEventArgs(string args)
 		{
 			Args = args;
+			_id = args;
 		}
 	}
 

@@ -101,6 +101,9 @@ namespace GARRETRA.OCT.Web.Utilities
 				sb.AppendFormat( "}}{0}", Environment.NewLine  );
 				sb.AppendFormat( "</script>{0}", Environment.NewLine  );
 				_Page.RegisterClientScriptBlock( script, sb.ToString() );
+				// ASP.NET writes __doPostBack, which the menus post back with, only when a control
+				// asks for a post-back reference.
+				_Page.GetPostBackEventReference( this );
 			}
 		}
 

@@ -1,7 +1,6 @@
 using System;
 
 using GARRETRA.OCT.UI.Shared;
-using AxSASGRPH9Lib;
 using GARRETRA.Shared;
 
 namespace GARRETRA.OCT.Web.Utilities

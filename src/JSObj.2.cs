@@ -5,10 +5,8 @@ namespace GARRETRA.OCT.Web.Utilities
 	/// <summary>
 	/// Summary description for JSObj.
 	/// </summary>
-	public abstract class JSObj
+	public abstract partial class JSObj
 	{
-		public abstract void AppendJavaScript( StringBuilder sb );
-
 		/// <summary>
 		/// ToString and ToJS both return what AppendJavaScript writes into a new builder.
 		/// </summary>

@@ -6,7 +6,7 @@ namespace GARRETRA.OCT.Web.Utilities
     /// <summary>
     /// Base class for all Javascript objects
     /// </summary>
-    public class JSObj
+    public partial class JSObj
     {
         /// <summary>
         /// Append Javascript to a stringbuilder

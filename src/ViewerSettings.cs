@@ -156,11 +156,9 @@ namespace GARRETRA.OCT.Web.Utilities
                 // Check that the ESRI API can be loaded
                 try
                 {
-                    // This throws an exception if the assembly cannot be loaded for some reason
-                    Assembly.LoadWithPartialName("ESRI.ArcGIS.Server.WebControls");
                     // LoadWithPartialName returns null rather than throwing when the assembly is
-                    // missing, so a missing assembly still leaves this true.
-                    enabled = true;
+                    // missing, which turns the setting off; a failed load throws.
+                    enabled = Assembly.LoadWithPartialName("ESRI.ArcGIS.Server.WebControls") != null;
                 }
                 catch (TypeLoadException ex)
                 {
