@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Security.Principal;
 using System.Web;
+using System.Web.Hosting;
 using System.Web.UI;
 
 namespace GARRETRA.OCT.Web.Utilities.Tests
@@ -36,7 +37,7 @@ namespace GARRETRA.OCT.Web.Utilities.Tests
 		{
 			AppDomain.CurrentDomain.SetData(".appPath", AppFolder);
 			AppDomain.CurrentDomain.SetData(".appVPath", "/");
-			Context = new HttpContext(new HttpRequest(AppFolder + "Default.aspx", "http://localhost/Default.aspx", ""), new HttpResponse(Output));
+			Context = new HttpContext(new SimpleWorkerRequest("Default.aspx", "", Output));
 			Context.User = new GenericPrincipal(new GenericIdentity(userName), new string[0]);
 			Context.Handler = page;
 			HttpContext.Current = Context;
