@@ -79,6 +79,9 @@ namespace GARRETRA.OCT.Web.Utilities
             // section as a ConfigurationException.
             try
             {
+                // The host calls Create once for each page path, on the same handler.
+                this._settings = new ViewerSettings ();
+
                 // If config file was not found, just return defaults
                 if (section == null) return this._settings;
 

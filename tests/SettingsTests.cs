@@ -51,6 +51,19 @@ namespace GARRETRA.OCT.Web.Utilities.Tests
 			Assert.Null(Read("<viewerSettings/>").DefaultServer);
 		}
 
+		[Fact]
+		public void SecondCreateListsEachServerOnce()
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml("<viewerSettings><servers><server name='a'/><server name='b'/></servers></viewerSettings>");
+			ViewerSectionHandler handler = new ViewerSectionHandler();
+			handler.Create(null, null, doc.DocumentElement.CloneNode(true));
+
+			ViewerSettings second = (ViewerSettings)handler.Create(null, null, doc.DocumentElement.CloneNode(true));
+
+			Assert.Equal(2, second.Servers.Count);
+		}
+
 		[Theory]
 		[InlineData("5", "1", 10, 5)]
 		[InlineData("100", "100", 100, 50)]
