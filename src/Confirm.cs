@@ -18,7 +18,8 @@ namespace GARRETRA.OCT.Web.Utilities
 	/// </summary>
 	public class Confirm
 	{
-		private static Hashtable m_executingPages = new Hashtable();
+		// Pages of requests served at the same time write to it, so it is synchronized.
+		private static Hashtable m_executingPages = Hashtable.Synchronized(new Hashtable());
 		private Confirm(){}
 
 		public static void Show(string sMessage, string postBackTo)
@@ -49,7 +50,7 @@ namespace GARRETRA.OCT.Web.Utilities
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
 			sb.Append("<script language='javascript'>" );
 			sb.Append(@"var confirmed = true;");
-			sb.Append(@"confirmed = confirm( """ + sMessage + @""" );");
+			sb.Append(@"confirmed = confirm( """ + Utility.EscapeQuotesForJavascript(sMessage) + @""" );");
 			sb.Append(@"if (confirmed)");
 			sb.Append(@"{");
 			sb.Append(@"var postBackData = ""test"";");

@@ -524,20 +524,27 @@ namespace GARRETRA.OCT.Web.Utilities
 				AddParameter(cmd, userName);
 				OleDbDataReader result = cmd.ExecuteReader();
 
-				if(result.HasRows)
+				try
 				{
-					result.Read();
-					// Reads column index 1, so the options table's second column must hold the
-					// xml.
-					StringReader sr = new StringReader(result.GetString(1));
-					XmlTextReader xmlReader = new XmlTextReader(sr);
-					// With no resolver, external entities in the stored xml are not fetched.
-					xmlReader.XmlResolver = null;
-					opts.ReadXml(xmlReader);
-					xmlReader.Close();
-					sr.Close();
+					if(result.HasRows)
+					{
+						result.Read();
+						// Reads column index 1, so the options table's second column must hold the
+						// xml.
+						StringReader sr = new StringReader(result.GetString(1));
+						XmlTextReader xmlReader = new XmlTextReader(sr);
+						// With no resolver, external entities in the stored xml are not fetched.
+						xmlReader.XmlResolver = null;
+						opts.ReadXml(xmlReader);
+						xmlReader.Close();
+						sr.Close();
+					}
 				}
-				result.Close();
+				finally
+				{
+					// An error still propagates, but the reader no longer holds the connection.
+					result.Close();
+				}
 			}
 
 			return opts;

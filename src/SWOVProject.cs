@@ -161,9 +161,10 @@ namespace GARRETRA.OCT.Web.Utilities
 				fs.Close(); 
 			}catch( Exception e )
 			{
-				// Any failure is published here and the method returns normally, so callers see no
-				// exception.
+				// Any failure is published here and thrown on to the caller, since the project file
+				// was not written.
 				ExceptionManager.Publish(e);
+				throw;
 			}
 		}
 	}

@@ -26,11 +26,12 @@ namespace GARRETRA.OCT.Web.Utilities
         /// </summary>
         public static string TempFolder
         {
-            // The path is mapped and created on every read and overwrites the static field, so it
-            // depends on the current request and needs an HttpContext.
+            // The path is mapped and created on every read, in a local of its own so that requests
+            // read at the same time keep their own; it depends on the current request and needs an
+            // HttpContext.
             get
             {
-                tempFolder = HttpContext.Current.Server.MapPath("Temp");
+                string tempFolder = HttpContext.Current.Server.MapPath("Temp");
                 EnsureFolderPathExists(tempFolder);
                 return tempFolder;
             }

@@ -127,12 +127,12 @@ namespace GARRETRA.OCT.Web.Utilities.Tests
 			TestPage page = new TestPage();
 			page.Loading = p =>
 			{
-				Confirm.Show("Delete the slice?", "DeleteButton");
+				Confirm.Show("Delete the slice \"Q1\"?", "DeleteButton");
 				Confirm.Show("Another question?", "OtherButton");
 			};
 			string html = Serve(page);
 
-			string script = "<script language='javascript'>var confirmed = true;confirmed = confirm( \"Delete the slice?\" );" +
+			string script = "<script language='javascript'>var confirmed = true;confirmed = confirm( \"Delete the slice \\\"Q1\\\"?\" );" +
 				"if (confirmed){var postBackData = \"test\";__doPostBack(\"DeleteButton\", postBackData);}</script>";
 			Assert.EndsWith("</html>" + script, html);
 			Assert.Equal(1, Count(html, "confirm("));

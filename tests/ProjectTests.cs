@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -45,7 +46,7 @@ namespace GARRETRA.OCT.Web.Utilities.Tests
 		}
 
 		[Fact]
-		public void ExportMeetsTheLicenceRefusalAndPublishesIt()
+		public void ExportMeetsTheLicenceRefusalPublishesItAndThrowsIt()
 		{
 			new WebHost(new Page(), "alice");
 			SWOVProject project = new SWOVProject();
@@ -58,7 +59,8 @@ namespace GARRETRA.OCT.Web.Utilities.Tests
 			Trace.Listeners.Add(listener);
 			try
 			{
-				project.CreateEGProject(project.Elements, SalesCube(), path);
+				// The caller is told that no project file was written.
+				Assert.Throws<LicenseException>(() => project.CreateEGProject(project.Elements, SalesCube(), path));
 			}
 			finally
 			{
