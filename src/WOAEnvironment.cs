@@ -18,10 +18,6 @@ namespace GARRETRA.OCT.Web.Utilities
         /// </summary>
         protected const string WOA_APP_PATH = BASE_WOA_APP_PATH + "\\1.0";
         /// <summary>
-        /// Default temp folder
-        /// </summary>
-        private static string tempFolder = String.Empty;
-        /// <summary>
         /// Get a path in which to create temporary files.
         /// </summary>
         public static string TempFolder
