@@ -3,7 +3,7 @@ using System;
 namespace GARRETRA.OCT.Web.Utilities
 {
 	/// <summary>
-	/// Summary description for ContextMenusArgs.
+	/// Summary description for ContextMenuEventArgs.
 	/// </summary>
 	public partial class ContextMenuEventArgs: EventArgs
 	{
