@@ -101,7 +101,7 @@ namespace GARRETRA.OCT.Web.Utilities
 					if (result != null)
 						result.Close();
 					if (cmd != null)
-						((System.ComponentModel.Component)cmd).Dispose();
+						cmd.Dispose();
 				}
 			}
 
@@ -139,7 +139,7 @@ namespace GARRETRA.OCT.Web.Utilities
 					finally
 					{
 						if (cmd != null)
-							((System.ComponentModel.Component)cmd).Dispose();
+							cmd.Dispose();
 					}
 				}
 				else
@@ -171,7 +171,7 @@ namespace GARRETRA.OCT.Web.Utilities
 				finally
 				{
 					if (cmd != null)
-						((System.ComponentModel.Component)cmd).Dispose();
+						cmd.Dispose();
 				}
 			}
 		}
@@ -200,7 +200,7 @@ namespace GARRETRA.OCT.Web.Utilities
 				finally
 				{
 					if (cmd != null)
-						((System.ComponentModel.Component)cmd).Dispose();
+						cmd.Dispose();
 				}
 			}
 		}
@@ -254,7 +254,7 @@ namespace GARRETRA.OCT.Web.Utilities
 					if (result != null)
 						result.Close();
 					if (cmd != null)
-						((System.ComponentModel.Component)cmd).Dispose();
+						cmd.Dispose();
 				}
 			}
 
@@ -292,7 +292,7 @@ namespace GARRETRA.OCT.Web.Utilities
 					finally
 					{
 						if (cmd != null)
-							((System.ComponentModel.Component)cmd).Dispose();
+							cmd.Dispose();
 					}
 				}
 				else
@@ -324,7 +324,7 @@ namespace GARRETRA.OCT.Web.Utilities
 				finally
 				{
 					if (cmd != null)
-						((System.ComponentModel.Component)cmd).Dispose();
+						cmd.Dispose();
 				}
 			}
 		}
@@ -353,7 +353,7 @@ namespace GARRETRA.OCT.Web.Utilities
 				finally
 				{
 					if (cmd != null)
-						((System.ComponentModel.Component)cmd).Dispose();
+						cmd.Dispose();
 				}
 			}
 		}
@@ -406,7 +406,7 @@ namespace GARRETRA.OCT.Web.Utilities
 					if (result != null)
 						result.Close();
 					if (cmd != null)
-						((System.ComponentModel.Component)cmd).Dispose();
+						cmd.Dispose();
 				}
 			}
 
@@ -443,7 +443,7 @@ namespace GARRETRA.OCT.Web.Utilities
 					finally
 					{
 						if (cmd != null)
-							((System.ComponentModel.Component)cmd).Dispose();
+							cmd.Dispose();
 					}
 				}
 				else
@@ -475,7 +475,7 @@ namespace GARRETRA.OCT.Web.Utilities
 				finally
 				{
 					if (cmd != null)
-						((System.ComponentModel.Component)cmd).Dispose();
+						cmd.Dispose();
 				}
 			}
 		}
@@ -504,7 +504,7 @@ namespace GARRETRA.OCT.Web.Utilities
 				finally
 				{
 					if (cmd != null)
-						((System.ComponentModel.Component)cmd).Dispose();
+						cmd.Dispose();
 				}
 			}
 		}

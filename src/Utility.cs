@@ -375,7 +375,7 @@ namespace GARRETRA.OCT.Web.Utilities
         public static bool DoubleParse(string str, out double val)
         {
             bool valid = true;
-            val = (double) 0;
+            val = 0;
             try
             {
                 // Parsing uses the current culture, so group and decimal separators follow that
