@@ -53,8 +53,7 @@ namespace GARRETRA.OCT.Web.Utilities
 			{
 				// The key comes from the runtime type, so all instances of one subclass share a
 				// single script block on a page.
-				string key = GetType().FullName + "Script";
-				return key;
+				return GetType().FullName + "Script";
 			}
 		}
 
@@ -62,8 +61,7 @@ namespace GARRETRA.OCT.Web.Utilities
 		{
 			get
 			{
-				bool isRegistered = Page.IsStartupScriptRegistered(ScriptKey);
-				return isRegistered;
+				return Page.IsStartupScriptRegistered(ScriptKey);
 			}
 		}
 
@@ -153,8 +151,7 @@ namespace GARRETRA.OCT.Web.Utilities
 				argList.Add(singleArg);
 			}
 
-			string[] args = (string[])argList.ToArray(typeof(string));
-			return args;
+			return (string[])argList.ToArray(typeof(string));
 		}
 		
 		/// <summary>
@@ -188,8 +185,7 @@ namespace GARRETRA.OCT.Web.Utilities
 		/// </summary>
 		public static string JoinPostBackArgs(params string[] args)
 		{
-			string allArgs = String.Join(ArgSep, args);
-			return allArgs;
+			return String.Join(ArgSep, args);
 		}
 
 		/// <summary>

@@ -96,10 +96,8 @@ namespace GARRETRA.OCT.Web.Utilities
         /// <returns>css color string</returns>
         public static string ColorStyle (Color color)
         {
-            string ret;
             // Alpha is dropped; for example, red 255, green 128, blue 0 gives "#FF8000".
-            ret = String.Format("#{0:X2}{1:X2}{2:X2}",color.R,color.G,color.B);
-            return ret;
+            return String.Format("#{0:X2}{1:X2}{2:X2}",color.R,color.G,color.B);
         }
 
         /// <summary>

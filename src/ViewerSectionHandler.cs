@@ -183,14 +183,12 @@ namespace GARRETRA.OCT.Web.Utilities
             {
                 // Convert.ToInt32 throws on text that is not a number, and the whole section then
                 // fails.
-                int size = Convert.ToInt32(attr.Value);
-                this._settings.Data.AxisCacheMaxSize = size;
+                this._settings.Data.AxisCacheMaxSize = Convert.ToInt32(attr.Value);
             }
             attr = atts.RemoveNamedItem(DATA_AXISCACHENUMROWSTOREAD);
             if(attr != null)
             {
-                int num  = Convert.ToInt32(attr.Value);
-                this._settings.Data.AxisCacheNumRowsToRead  = num;
+                this._settings.Data.AxisCacheNumRowsToRead = Convert.ToInt32(attr.Value);
             }
             attr = atts.RemoveNamedItem(DATA_MAXROWSDRILLTHRULIMIT);
             if(attr != null)

@@ -160,15 +160,14 @@ namespace GARRETRA.OCT.Web.Utilities
                     // missing, which turns the setting off; a failed load throws.
                     enabled = Assembly.LoadWithPartialName("ESRI.ArcGIS.Server.WebControls") != null;
                 }
-                catch (TypeLoadException ex)
+                catch (TypeLoadException)
                 {
-                    // The trace is read only into a local variable; the failure is not reported
-                    // anywhere.
-                    string stackTrace = ex.StackTrace; enabled = false;
+                    // The failure is not reported anywhere; it only turns the setting off.
+                    enabled = false;
                 }
-                catch (System.Exception ex)
+                catch (System.Exception)
                 {
-                    string stackTrace = ex.StackTrace; enabled = false;
+                    enabled = false;
                 }
                 return enabled;
             }
