@@ -542,7 +542,7 @@ namespace GARRETRA.OCT.Web.Utilities
 				}
 				finally
 				{
-					// An error still propagates, but the reader no longer holds the connection.
+					// An error still propagates, after the reader lets go of the connection.
 					result.Close();
 				}
 			}

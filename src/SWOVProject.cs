@@ -142,8 +142,8 @@ namespace GARRETRA.OCT.Web.Utilities
 			try{
 				// FileMode.Create overwrites any existing file at path.
 				FileStream fs = new FileStream( path, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
-				Xceed.FileSystem.StreamFile Stream = new Xceed.FileSystem.StreamFile(fs);
-				Xceed.Zip.ZipArchive zip = new Xceed.Zip.ZipArchive(Stream);
+				Xceed.FileSystem.StreamFile streamFile = new Xceed.FileSystem.StreamFile(fs);
+				Xceed.Zip.ZipArchive zip = new Xceed.Zip.ZipArchive(streamFile);
 				Xceed.FileSystem.AbstractFile file = zip.CreateFile("project.xml",true);
 				
 				// Written as UTF-16 (Encoding.Unicode) and indented four spaces.

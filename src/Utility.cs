@@ -135,15 +135,15 @@ namespace GARRETRA.OCT.Web.Utilities
 
         public static string SetAccessKey ( string id, WebControl control )
         {
-            string label, keyLabel;
+            string label, accessKey;
             
             // Reads the label with the mnemonic marked up; the access key is set only when the
             // label has a character after '&'.
-            Utility.LookupAccessKey ( id, out label, out keyLabel );
+            Utility.LookupAccessKey ( id, out label, out accessKey );
 
-            if(keyLabel.Length > 0 && control != null)
+            if(accessKey.Length > 0 && control != null)
             {
-                control.AccessKey = keyLabel;
+                control.AccessKey = accessKey;
             }
 
             return label;
@@ -151,13 +151,13 @@ namespace GARRETRA.OCT.Web.Utilities
 
         public static string SetAccessKey ( string id, TBFocusable control )
         {
-            string label, keyLabel;
+            string label, accessKey;
             
-            Utility.LookupAccessKey ( id, out label, out keyLabel );
+            Utility.LookupAccessKey ( id, out label, out accessKey );
 
-            if(keyLabel.Length > 0 && control != null)
+            if(accessKey.Length > 0 && control != null)
             {
-                control.AccessKey = keyLabel;
+                control.AccessKey = accessKey;
             }
 
             return label;

@@ -234,9 +234,9 @@ namespace GARRETRA.OCT.Web.Utilities
             }
         }
 
-        private void AddPageHeader (XmlNode pagehHeaderNode)
+        private void AddPageHeader (XmlNode pageHeaderNode)
         {
-            XmlAttributeCollection atts = pagehHeaderNode.Attributes;
+            XmlAttributeCollection atts = pageHeaderNode.Attributes;
             XmlNode attr = atts.RemoveNamedItem(PAGEHEADER_TITLE);
             if(attr != null)
             {
